@@ -1,5 +1,5 @@
 using Microsoft.AspNet.Identity;
-using Shared.Models.Enum;
+using static Shared.Models.Enum;
 using System;
 using System.Linq;
 using System.Web;

@@ -175,7 +175,7 @@ namespace Shared.DbCalls
                 try
                 {
                     connection.Open();
-                    return (T)(object)connection.Query<T>(selectStatement, null, null, true, commandType: System.Data.CommandType.StoredProcedure);
+                    return (T)(object)connection.Query<T>(selectStatement, (object)null, null, true, commandType: System.Data.CommandType.StoredProcedure);
                 }
                 catch (Exception e)
                 {

@@ -1,4 +1,4 @@
-using Shared.Models.Enum;
+using static Shared.Models.Enum;
 using System.Collections.Generic;
 
 namespace Shared.Helper

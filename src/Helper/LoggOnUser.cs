@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 using Shared.Models;
-using Shared.Models.Enum;
+using static Shared.Models.Enum;
 
 namespace Shared.Helper
 {
