@@ -1,9 +1,11 @@
 #!/usr/bin/env bash
-# Installs what is missing, builds the library and its tests, runs them under Mono, and exits with their status.
+# Installs what is missing, starts the local services, builds the library and its tests, runs them under
+# Mono, stops what it started, and exits with the tests' status.
 set -eu
 cd "$(dirname "$0")"
 . ./services.sh
 install_missing
+start_databases tests/Shared.Tests/App.config
 dotnet build tests/Shared.Tests
 set +e
 dotnet test tests/Shared.Tests --no-build

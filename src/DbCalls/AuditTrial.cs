@@ -2,6 +2,7 @@ using Dapper;
 using log4net;
 using Shared.Helper;
 using Shared.Models.Handlers;
+using System.Globalization;
 
 namespace Shared.DbCalls
 {
@@ -30,7 +31,7 @@ namespace Shared.DbCalls
                 p.Add("@IPAddress", auditReq.IPAddress); p.Add("@PageAccessed", auditReq.PageAccessed);
                 // The custom format takes the date separator and AM/PM designator from the current
                 // culture.
-                p.Add("@RequestedOn", auditReq.RequestedOn.ToString("MM/dd/yyyy hh:mm:ss.fff tt"));
+                p.Add("@RequestedOn", auditReq.RequestedOn.ToString("MM/dd/yyyy hh:mm:ss.fff tt", CultureInfo.InvariantCulture));
                 p.Add("@ControllerName", auditReq.ControllerName); p.Add("@ActionName", auditReq.ActionName);
                 // Headers and body are stored encrypted with the key "log".
                 p.Add("@Headers", encryptDecrypt.EncryptString("log", auditReq.Headers));

@@ -165,8 +165,8 @@ namespace Shared.DbCalls
         }
 
         /// <summary>
-        /// The text runs with CommandType.StoredProcedure and no parameters. Errors are logged and
-        /// give null.
+        /// The text runs as a plain SQL statement (CommandType.Text) with no parameters. Errors are
+        /// logged and give null.
         /// </summary>
         public T ExecuteAsQuery<T>(string selectStatement) where T : class
         {
@@ -175,7 +175,7 @@ namespace Shared.DbCalls
                 try
                 {
                     connection.Open();
-                    return (T)(object)connection.Query<T>(selectStatement, (object)null, null, true, commandType: System.Data.CommandType.StoredProcedure);
+                    return (T)(object)connection.Query<T>(selectStatement, (object)null, null, true, commandType: System.Data.CommandType.Text);
                 }
                 catch (Exception e)
                 {
