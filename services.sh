@@ -1,6 +1,6 @@
 # Sourced by test.sh and example.sh: installs what the project needs, starts its local services, and stops
 # on exit what it started.
-packages="mono-complete postgresql"
+packages="mono-complete postgresql redis-server python3-aiosmtpd"
 started_pids=""
 started_cluster=""
 
@@ -22,19 +22,31 @@ stop_services() {
 }
 trap stop_services EXIT
 
-# wait_port PORT: until something listens on 127.0.0.1:PORT, for 60 seconds at most.
-wait_port() {
+listening() { (exec 3<>/dev/tcp/127.0.0.1/"$1") 2>/dev/null; }
+
+# start_on PORT COMMAND...: runs COMMAND in the background unless something listens on 127.0.0.1:PORT
+# already, then waits up to 60 seconds for the port.
+start_on() {
+  local port=$1; shift
+  listening "$port" && return 0
+  "$@" &
+  started_pids="$started_pids $!"
   for _ in $(seq 600); do
-    (exec 3<>/dev/tcp/127.0.0.1/"$1") 2>/dev/null && return 0
+    listening "$port" && return 0
     sleep 0.1
   done
-  echo "nothing listens on port $1" >&2
+  echo "nothing listens on port $port" >&2
   return 1
 }
 
-# start_databases CONFIG: PostgreSQL with a database for each catalog CONFIG's connection strings name, the
-# audit schema in the "AuditTrial" one, and the SQL Server stand-in in front of them on port 1433.
-start_databases() {
+setting() { grep -o "key=\"$2\" value=\"[^\"]*\"" "$1" | sed 's/.*value="//; s/"$//'; }
+catalog() { grep "name=\"$2\"" "$1" | grep -o 'Initial Catalog=[^;"]*' | cut -d= -f2; }
+
+# start_services CONFIG: what CONFIG points the library at. PostgreSQL with a database for each catalog its
+# connection strings name and the audit schema in the "AuditTrial" one, the SQL Server stand-in on 1433, Redis
+# on 6379, an SMTP server on 587 keeping mail in the Maildir of the "Maildir" setting, and the link shortener
+# stand-in on 5080.
+start_services() {
   if ! pg_lsclusters -h | grep -q online; then
     started_cluster=$(pg_lsclusters -h | head -n 1 | awk '{print $1, $2}')
     pg_ctlcluster $started_cluster start
@@ -45,9 +57,13 @@ start_databases() {
   for db in $(grep -o 'Initial Catalog=[^;"]*' "$1" | cut -d= -f2 | sort -u); do
     psql -d postgres -tAc "select 1 from pg_database where datname = '$db'" | grep -q 1 || createdb "$db"
   done
-  psql -q -d "$(grep 'name="AuditTrial"' "$1" | grep -o 'Initial Catalog=[^;"]*' | cut -d= -f2)" -f src/DbCalls/AuditTrial.sql
+  psql -q -d "$(catalog "$1" AuditTrial)" -f src/DbCalls/AuditTrial.sql
   dotnet build stubs/SqlServer -o stubs/SqlServer/bin/out
-  dotnet stubs/SqlServer/bin/out/SqlServer.dll 1433 &
-  started_pids="$started_pids $!"
-  wait_port 1433
+  dotnet build stubs/UrlShortener -o stubs/UrlShortener/bin/out
+  local maildir; maildir=$(setting "$1" Maildir)
+  rm -rf "$maildir"
+  start_on 1433 dotnet stubs/SqlServer/bin/out/SqlServer.dll 1433
+  start_on 6379 redis-server --bind 127.0.0.1 --port 6379 --save '' --appendonly no
+  start_on 587 /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:587 -c aiosmtpd.handlers.Mailbox "$maildir"
+  start_on 5080 dotnet stubs/UrlShortener/bin/out/UrlShortener.dll --urls http://127.0.0.1:5080
 }

@@ -5,7 +5,7 @@ set -eu
 cd "$(dirname "$0")"
 . ./services.sh
 install_missing
-start_databases tests/Shared.Tests/App.config
+start_services tests/Shared.Tests/App.config
 dotnet build tests/Shared.Tests
 set +e
 dotnet test tests/Shared.Tests --no-build

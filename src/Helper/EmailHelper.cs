@@ -113,7 +113,7 @@ namespace Shared.Helper
 
 
 
-                using (var smtpClient = new SmtpClient("mail.mailhost.example"))
+                using (var smtpClient = new SmtpClient(Environments.SmtpHost))
                 {
                     MailMessage mailMessage = new MailMessage();
                     mailMessage.IsBodyHtml = true;

@@ -10,6 +10,14 @@ namespace Shared.Helper
         {
             get { return ReadAppSettings("RedisServer", ""); }
         }
+        internal static string SmtpHost
+        {
+            get { return ReadAppSettings("SmtpHost", "mail.mailhost.example"); }
+        }
+        internal static string ShortUrlApi
+        {
+            get { return ReadAppSettings("ShortUrlApi", "https://api.rebrandly.com"); }
+        }
         public static int MaxAllowedFakeHits { get; set; }
         private static bool _IsLive = false;
         public static string ccAvenueUrl
@@ -69,7 +77,7 @@ namespace Shared.Helper
             {
                 Logger.Error("AppSettings Value is Not Valid for " + key);
             }
-            return v;
+            return string.IsNullOrEmpty(v) ? value : v;
         }
     }
 }

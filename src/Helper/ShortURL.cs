@@ -25,7 +25,7 @@ namespace Shared.Helper
                 strUrl = "https://" + strUrl + "/MakePayment/Initiate/" + userProfileId + "/" + transationId;
 
                 UrlShortner singleObj = new UrlShortner() { destination = strUrl };
-                string url = "https://api.rebrandly.com";
+                string url = Environments.ShortUrlApi;
 
                 return PostAsync(url, singleObj);
             }
