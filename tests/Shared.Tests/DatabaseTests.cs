@@ -40,7 +40,7 @@ namespace Shared.Tests
                     select * from test_login where Name = p_name $$;");
         }
 
-        public DatabaseTests() => TestLog.Start();
+        public DatabaseTests() => TestHost.Start();
 
         public void Dispose() => Environments.IsLive = false;
 
@@ -91,7 +91,7 @@ namespace Shared.Tests
             Environments.IsLive = true;
             new AuditTrial(new EncryptDecrypt()).InsertAuditTrail(new AuditTB { UserID = "nul\0char", SessionID = session, RequestedOn = DateTime.Now });
             Assert.Empty(AuditRows(session));
-            Assert.Contains("SqlException", TestLog.Text);
+            Assert.Contains("SqlException", TestHost.Text);
         }
 
         [Fact]
@@ -126,7 +126,7 @@ namespace Shared.Tests
             Assert.Equal(10m, first.Amount);
             Assert.Null(repository.ExecuteWithListOuput<TransactionRequest, List<TransactionRequest>>("test_refuse", null));
             Assert.Null(repository.ExecuteWithSingleOuput<TransactionRequest>("test_refuse", null));
-            Assert.Contains("payment refused", TestLog.Text);
+            Assert.Contains("payment refused", TestHost.Text);
         }
 
         [Fact]
@@ -156,7 +156,7 @@ namespace Shared.Tests
             var login = Assert.Single(logins);
             Assert.Equal(profileId, login.ProfileId);
             Assert.Equal(UserType.Agent, login.UserType);
-            Assert.Contains("SqlException", TestLog.Text);
+            Assert.Contains("SqlException", TestHost.Text);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Shared.Tests
     {
         static readonly string Separator = "<br>" + new string('-', 67) + "<br>";
 
-        public ServiceTests() => TestLog.Start();
+        public ServiceTests() => TestHost.Start();
 
         static string Delivered(string subject) =>
             Directory.GetFiles(Path.Combine(ConfigurationManager.AppSettings["Maildir"], "new")).Select(File.ReadAllText).Single(m => m.Contains("\nSubject: " + subject + "\n"));
@@ -102,9 +102,9 @@ namespace Shared.Tests
         [Fact]
         public void MailWithNoServerListeningIsLoggedAndGivesTrue()
         {
-            TestLog.WithSetting("SmtpHost", "127.0.0.2", () => Assert.True(new EmailHelper().RunAsync("body", "Lost " + Guid.NewGuid())));
+            TestHost.WithSetting("SmtpHost", "127.0.0.2", () => Assert.True(new EmailHelper().RunAsync("body", "Lost " + Guid.NewGuid())));
 
-            Assert.Contains("Email exception", TestLog.Text);
+            Assert.Contains("Email exception", TestHost.Text);
         }
 
         [Fact]
@@ -134,10 +134,10 @@ namespace Shared.Tests
         {
             string shortUrl = null;
 
-            TestLog.WithSetting("ShortUrlApi", "http://127.0.0.2:5080", () => shortUrl = new ShortURL { hostname = "pay.shop.example" }.GenerateShortLink(Guid.NewGuid(), Guid.NewGuid()).shortUrl);
+            TestHost.WithSetting("ShortUrlApi", "http://127.0.0.2:5080", () => shortUrl = new ShortURL { hostname = "pay.shop.example" }.GenerateShortLink(Guid.NewGuid(), Guid.NewGuid()).shortUrl);
 
             Assert.Equal("", shortUrl);
-            Assert.Contains("Error", TestLog.Text);
+            Assert.Contains("Error", TestHost.Text);
         }
     }
 }

@@ -6,6 +6,8 @@ using System;
 using System.Configuration;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Web;
 using Xunit;
 
 // The library keeps its settings and logger in statics, so the tests run one at a time.
@@ -14,16 +16,26 @@ using Xunit;
 namespace Shared.Tests
 {
     /// <summary>
-    /// Sets the log4net logger the host would set, and keeps what the library logs.
+    /// The web host's part, done once: the log4net logger it sets on Logger.monitoringLogger, kept in memory
+    /// here, and the hosted application path that "~/" redirects need under Mono.
     /// </summary>
-    static class TestLog
+    static class TestHost
     {
         static readonly MemoryAppender appender = new MemoryAppender();
+        static readonly object configSystem;
 
-        static TestLog()
+        static TestHost()
         {
             BasicConfigurator.Configure(appender);
             Logger.monitoringLogger = LogManager.GetLogger("monitoring");
+            // Mono's HttpRuntime, once started in a hosted domain, points ConfigurationManager at web.config
+            // lookup; the tests keep reading their App.config.
+            var field = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+            configSystem = field.GetValue(null);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            RuntimeHelpers.RunClassConstructor(typeof(HttpRuntime).TypeHandle);
+            field.SetValue(null, configSystem);
         }
 
         public static void Start() => appender.Clear();
@@ -35,8 +47,8 @@ namespace Shared.Tests
         /// </summary>
         public static void WithSetting(string key, string value, Action action)
         {
-            var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            var setting = ((Configuration)system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(system)).AppSettings.Settings[key];
+            var configuration = (Configuration)configSystem.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(configSystem);
+            var setting = configuration.AppSettings.Settings[key];
             var old = setting.Value;
             setting.Value = value;
             try { action(); }
