@@ -25,10 +25,10 @@ namespace Shared.Models
         /// </summary>
         public List<AgentRateSlab> ListAgentBaseRate { get { if (string.IsNullOrEmpty(this.AgentBaseRate)) return new List<AgentRateSlab>(); return Newtonsoft.Json.JsonConvert.DeserializeObject<List<AgentRateSlab>>(this.AgentBaseRate); } set { this.AgentBaseRate = Newtonsoft.Json.JsonConvert.SerializeObject(value); } }
         /// <summary>
-        /// Rules match on card brand and card type together with the amount bounds as written. The
-        /// setter does nothing, so the slab is always worked out again.
+        /// Rules match on card brand and card type together with an amount inside the band, above
+        /// FromAmount and below FromTo. The setter does nothing, so the slab is always worked out again.
         /// </summary>
-        public AgentRateSlab CurentAgentSlab { get { return ListAgentBaseRate.Find(inner => inner.CardBrand == CardBrand && inner.CardType == CardType && inner.FromAmount > Amount && Amount > inner.FromTo); } set { } }
+        public AgentRateSlab CurentAgentSlab { get { return ListAgentBaseRate.Find(inner => inner.CardBrand == CardBrand && inner.CardType == CardType && inner.FromAmount < Amount && Amount < inner.FromTo); } set { } }
         /// <summary>
         /// Gives 0 when no slab matches. TransferAmount then falls back to Percentage.
         /// </summary>
@@ -49,7 +49,7 @@ namespace Shared.Models
         public void ApplyValues(ref ApprovalTransaction _this)
         {
             if(_this.CurentAgentSlab == null)
-                _this.CurentAgentSlab = _this.ListAgentBaseRate.Find(inner => inner.CardBrand == CardBrand && inner.CardType == CardType && inner.FromAmount > Amount && Amount > inner.FromTo);
+                _this.CurentAgentSlab = _this.ListAgentBaseRate.Find(inner => inner.CardBrand == CardBrand && inner.CardType == CardType && inner.FromAmount < Amount && Amount < inner.FromTo);
             if (_this.CurentAgentSlab != null)
             {
                 _this.AgentPercentage = _this.ListAgentBaseRate == null || _this.ListAgentBaseRate.Count == 0 ? 0m : _this.CurentAgentSlab.AgentRateSlab;

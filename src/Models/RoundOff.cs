@@ -74,8 +74,8 @@ namespace Shared.Models
             set
             {
                 var roundOffDays = ConvertStringToObject(value);
-                // Entries parsed here get the same Day tag as those from DayRoundOff.
-                roundOffDays.ForEach(f => f.RoundOffFor = Enum.RoundOff.Day);
+                // Every parsed entry is tagged Month before it is appended.
+                roundOffDays.ForEach(f => f.RoundOffFor = Enum.RoundOff.Month);
                 ListRoundOff.AddRange(roundOffDays);
             }
         }
