@@ -24,12 +24,12 @@ trap stop_services EXIT
 
 listening() { (exec 3<>/dev/tcp/127.0.0.1/"$1") 2>/dev/null; }
 
-# start_on PORT COMMAND...: runs COMMAND in the background unless something listens on 127.0.0.1:PORT
-# already, then waits up to 60 seconds for the port.
+# start_on PORT COMMAND...: runs COMMAND in the background, its output in /tmp/shared-PORT.log, unless
+# something listens on 127.0.0.1:PORT already, then waits up to 60 seconds for the port.
 start_on() {
   local port=$1; shift
   listening "$port" && return 0
-  "$@" &
+  "$@" > "/tmp/shared-$port.log" 2>&1 &
   started_pids="$started_pids $!"
   for _ in $(seq 600); do
     listening "$port" && return 0
