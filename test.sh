@@ -7,7 +7,4 @@ cd "$(dirname "$0")"
 install_missing
 start_services tests/Shared.Tests/App.config
 dotnet build tests/Shared.Tests
-set +e
 dotnet test tests/Shared.Tests --no-build
-status=$?
-exit $status

@@ -65,12 +65,8 @@ namespace Microsoft.AspNet.Identity
 
     public class UserValidator<TUser, TKey> where TUser : class, IUser<TKey>
     {
-        public UserValidator(UserManager<TUser, TKey> manager)
-        {
-            Manager = manager;
-        }
+        public UserValidator(UserManager<TUser, TKey> manager) { }
 
-        public UserManager<TUser, TKey> Manager { get; }
         public bool AllowOnlyAlphanumericUserNames { get; set; }
         public bool RequireUniqueEmail { get; set; }
     }

@@ -28,11 +28,9 @@ namespace Microsoft.AspNet.Identity.Owin
         public SignInManager(UserManager<TUser, TKey> userManager, IAuthenticationManager authenticationManager)
         {
             UserManager = userManager;
-            AuthenticationManager = authenticationManager;
         }
 
         public UserManager<TUser, TKey> UserManager { get; set; }
-        public IAuthenticationManager AuthenticationManager { get; set; }
 
         public virtual Task<ClaimsIdentity> CreateUserIdentityAsync(TUser user)
         {
