@@ -40,7 +40,8 @@ start_on() {
 }
 
 setting() { grep -o "key=\"$2\" value=\"[^\"]*\"" "$1" | sed 's/.*value="//; s/"$//'; }
-catalog() { grep "name=\"$2\"" "$1" | grep -o 'Initial Catalog=[^;"]*' | cut -d= -f2; }
+# catalog CONFIG [NAME]: the catalog of connection string NAME in CONFIG, or of every one.
+catalog() { grep "name=\"${2:-[^\"]*}\"" "$1" | grep -o 'Initial Catalog=[^;"]*' | cut -d= -f2; }
 
 # start_services CONFIG: what CONFIG points the library at. PostgreSQL with a database for each catalog its
 # connection strings name and the audit schema in the "AuditTrial" one, the SQL Server stand-in on 1433, Redis
@@ -54,7 +55,7 @@ start_services() {
   local user; user=$(whoami)
   runuser -u postgres -- psql -tAc "select 1 from pg_roles where rolname = '$user'" | grep -q 1 ||
     runuser -u postgres -- createuser --superuser "$user"
-  for db in $(grep -o 'Initial Catalog=[^;"]*' "$1" | cut -d= -f2 | sort -u); do
+  for db in $(catalog "$1" | sort -u); do
     psql -d postgres -tAc "select 1 from pg_database where datname = '$db'" | grep -q 1 || createdb "$db"
   done
   psql -q -d "$(catalog "$1" AuditTrial)" -f src/DbCalls/AuditTrial.sql

@@ -41,7 +41,7 @@ class Session(TcpClient client, string settings)
                 {
                     case 0x12: Send([0, 0, 21, 0, 6, 1, 0, 27, 0, 1, 2, 0, 28, 0, 1, 4, 0, 29, 0, 1, 0xFF, 15, 0, 0x07, 0xD0, 0, 0, 2, 0, 0]); break;
                     case 0x10: Login(data); break;
-                    case 0x01: Execute(() => new NpgsqlCommand(Encoding.Unicode.GetString(data, SkipHeaders(data), data.Length - SkipHeaders(data)), database), false); break;
+                    case 0x01: Execute(() => new NpgsqlCommand(Encoding.Unicode.GetString(data[SkipHeaders(data)..]), database), false); break;
                     case 0x03: Execute(() => Procedure(data), true); break;
                     case 0x06: Send(new Tokens().Done(0xFD, 0x20, 0).ToArray()); break;
                 }
