@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using Shared.Models;
+using Shared.Models.HdfcPaymentGateway;
 using Shared.Models.User;
 using System;
 using System.Collections.Generic;
@@ -66,6 +67,14 @@ namespace Shared.Tests
             Assert.Empty(new AgentProfile().AgentRateSlab);
             Assert.Equal("Commercial_Amex", slabs[0].CardBrandType);
             Assert.Equal(slabs[0].CardBrandType, combos[0].CardCombinations[0].CardBrandType);
+        }
+
+        [Fact]
+        public void OrderStatusKeepsThePaiseOfItsAmounts()
+        {
+            var status = JsonConvert.DeserializeObject<TransactionStatusResponse>("{\"Order_Status_Result\": {\"order_amt\": 21.21, \"order_gross_amt\": 21.71, \"order_fee_flat\": 0.5}}").Order_Status_Result;
+
+            Assert.Equal(new object[] { 21.21m, 21.71m, 0.5m }, new object[] { status.order_amt, status.order_gross_amt, status.order_fee_flat });
         }
 
         [Fact]

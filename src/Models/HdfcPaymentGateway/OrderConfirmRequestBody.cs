@@ -119,20 +119,17 @@ namespace Shared.Models.HdfcPaymentGateway
 
         public string order_no { get; set; }
 
-        /// <summary>
-        /// The amounts below are ints, so they cannot carry paise.
-        /// </summary>
-        public int order_capt_amt { get; set; }
+        public decimal order_capt_amt { get; set; }
 
         public string order_card_name { get; set; }
 
         public string order_status { get; set; }
 
-        public int order_tax { get; set; }
+        public decimal order_tax { get; set; }
 
         public string order_date_time { get; set; }
 
-        public int order_fee_perc_value { get; set; }
+        public decimal order_fee_perc_value { get; set; }
 
         public string order_ip { get; set; }
 
@@ -142,13 +139,13 @@ namespace Shared.Models.HdfcPaymentGateway
 
         public string order_currncy { get; set; }
 
-        public int order_fee_flat { get; set; }
+        public decimal order_fee_flat { get; set; }
 
         public string order_device_type { get; set; }
 
-        public int order_gross_amt { get; set; }
+        public decimal order_gross_amt { get; set; }
 
-        public int order_amt { get; set; }
+        public decimal order_amt { get; set; }
 
         public string order_fraud_status { get; set; }
 
