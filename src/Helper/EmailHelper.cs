@@ -159,6 +159,7 @@ namespace Shared.Helper
             catch (Exception ex)
             {
                 Logger.Error("Email exception", ex);
+                return false;
             }
             return true;
         }
