@@ -219,8 +219,7 @@ namespace Shared.DbCalls
         }
 
         /// <summary>
-        /// Runs against LoginDb. Errors are logged and swallowed, so the caller gets no failure
-        /// signal.
+        /// Runs against LoginDb. Errors are logged and rethrown.
         /// </summary>
         public void InsertOrUpdateSPUserMngmt(string spName, DynamicParameters parameters)
         {
@@ -235,7 +234,7 @@ namespace Shared.DbCalls
                 catch (Exception e)
                 {
                     Logger.Error("SqlException", e);
-                    return;
+                    throw e;
                 }
                 finally
                 {

@@ -150,7 +150,7 @@ namespace Shared.Tests
             var profileId = Guid.NewGuid();
 
             repository.InsertOrUpdateSPUserMngmt("test_add_login", Parameters(new { p_id = profileId, p_name = name, p_type = (int)UserType.Agent }));
-            repository.InsertOrUpdateSPUserMngmt("test_add_login", Parameters(new { p_id = profileId, p_name = name, p_type = 0 }));
+            Assert.Throws<SqlException>(() => repository.InsertOrUpdateSPUserMngmt("test_add_login", Parameters(new { p_id = profileId, p_name = name, p_type = 0 })));
             var logins = repository.ExecuteWithListOuputUserMngmt<AuthUserData, List<AuthUserData>>("test_logins", Parameters(new { p_name = name }));
 
             var login = Assert.Single(logins);
