@@ -22,7 +22,7 @@ namespace Shared.Extensions
             {
                 foreach (var key in @this.AllKeys)
                 {
-                    dictionary.Add(key, @this[key]);
+                    dictionary[key ?? string.Empty] = @this[key];
                 }
             }
 
@@ -50,7 +50,7 @@ namespace Shared.Extensions
             {
                 foreach (string key in collection.Keys)
                 {
-                    objColumn.Add(key, collection[key]);
+                    objColumn[key ?? string.Empty] = collection[key];
                 }
             }
 
