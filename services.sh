@@ -1,6 +1,6 @@
 # Sourced by test.sh and example.sh: installs what the project needs, starts its local services, and stops
 # on exit what it started.
-packages="mono-complete postgresql redis-server python3-aiosmtpd"
+packages="mono-complete ca-certificates-mono openssl postgresql redis-server python3-aiosmtpd"
 started_pids=""
 started_cluster=""
 
@@ -45,8 +45,9 @@ catalog() { grep "name=\"${2:-[^\"]*}\"" "$1" | grep -o 'Initial Catalog=[^;"]*'
 
 # start_services CONFIG: what CONFIG points the library at. PostgreSQL with a database for each catalog its
 # connection strings name and the audit schema in the "AuditTrial" one, the SQL Server stand-in on 1433, Redis
-# on 6379, an SMTP server on 587 keeping mail in the Maildir of the "Maildir" setting, and the link shortener
-# stand-in on 5080.
+# on 6379, the SMTP stand-in on 587 taking the "SmtpPassword" setting over STARTTLS, with a certificate for
+# localhost that Mono is told to trust, and keeping mail in the Maildir of the "Maildir" setting, and the link
+# shortener stand-in on 5080.
 start_services() {
   if ! pg_lsclusters -h | grep -q online; then
     started_cluster=$(pg_lsclusters -h | head -n 1 | awk '{print $1, $2}')
@@ -65,6 +66,14 @@ start_services() {
   rm -rf "$maildir"
   start_on 1433 dotnet stubs/SqlServer/bin/out/SqlServer.dll 1433
   start_on 6379 redis-server --bind 127.0.0.1 --port 6379 --save '' --appendonly no
-  start_on 587 /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:587 -c aiosmtpd.handlers.Mailbox "$maildir"
+  local tls=/tmp/shared-smtp-tls
+  if [ ! -f $tls/cert.pem ]; then
+    mkdir -p -m 700 $tls
+    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost -addext subjectAltName=DNS:localhost \
+      -keyout $tls/key.pem -out $tls/cert.pem
+  fi
+  cert-sync --quiet --user $tls/cert.pem
+  start_on 587 /usr/bin/python3 stubs/Smtp/smtp.py 127.0.0.1 587 "$maildir" $tls/cert.pem $tls/key.pem \
+    monitoring@mailhost.example "$(setting "$1" SmtpPassword)"
   start_on 5080 dotnet stubs/UrlShortener/bin/out/UrlShortener.dll --urls http://127.0.0.1:5080
 }

@@ -150,8 +150,8 @@ namespace Shared.Helper
 
                     mailMessage.Body = message;
                     smtpClient.Port = 587;
-                    smtpClient.Credentials = new NetworkCredential(@"monitoring@mailhost.example", @"SMTP_PASSWORD_PLACEHOLDER");
-                    smtpClient.EnableSsl = false;
+                    smtpClient.Credentials = new NetworkCredential(@"monitoring@mailhost.example", Environments.SmtpPassword);
+                    smtpClient.EnableSsl = true;
                     smtpClient.Send(mailMessage);
                 }
 

@@ -14,6 +14,10 @@ namespace Shared.Helper
         {
             get { return ReadAppSettings("SmtpHost", "mail.mailhost.example"); }
         }
+        internal static string SmtpPassword
+        {
+            get { return ReadAppSettings("SmtpPassword", ""); }
+        }
         internal static string ShortUrlApi
         {
             get { return ReadAppSettings("ShortUrlApi", "https://api.rebrandly.com"); }

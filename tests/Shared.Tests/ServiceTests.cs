@@ -100,9 +100,10 @@ namespace Shared.Tests
         }
 
         [Fact]
-        public void MailWithNoServerListeningOrABadRecipientIsLoggedAndGivesFalse()
+        public void MailWithNoServerListeningAWrongPasswordOrABadRecipientIsLoggedAndGivesFalse()
         {
             TestHost.WithSetting("SmtpHost", "127.0.0.2", () => Assert.False(new EmailHelper().RunAsync("body", "Lost " + Guid.NewGuid())));
+            TestHost.WithSetting("SmtpPassword", "not the password", () => Assert.False(new EmailHelper().RunAsync("body", "Refused " + Guid.NewGuid())));
             Assert.False(new EmailHelper().RunAsync("body", "Bad " + Guid.NewGuid(), EmailType.ApplnError, "not an address"));
 
             Assert.Contains("Email exception", TestHost.Text);
