@@ -45,7 +45,7 @@ namespace Shared.Helper
         }
         private static bool AuthUserData(UserType userType)
         {
-            object obj = HttpContext.Current.Session?["UserInfo"];
+            object obj = HttpContext.Current.Session?[Constant.SessionKey];
             if (obj == null)
             {
                 return false;
@@ -61,7 +61,7 @@ namespace Shared.Helper
         }
         public static UserType AuthUserType()
         {
-            object obj = HttpContext.Current.Session?["UserInfo"];
+            object obj = HttpContext.Current.Session?[Constant.SessionKey];
             if (obj == null)
             {
                 return UserType.Customer;
@@ -77,7 +77,7 @@ namespace Shared.Helper
         }
         private static Guid AuthUserDataProfile(UserType userType)
         {
-            object obj = HttpContext.Current.Session?["UserInfo"];
+            object obj = HttpContext.Current.Session?[Constant.SessionKey];
             if (obj == null)
             {
                 return Guid.Empty;
