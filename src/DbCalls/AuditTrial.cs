@@ -29,8 +29,8 @@ namespace Shared.DbCalls
                 p.Add("@UserID", auditReq.UserID);
                 p.Add("@SessionID", auditReq.SessionID);
                 p.Add("@IPAddress", auditReq.IPAddress); p.Add("@PageAccessed", auditReq.PageAccessed);
-                // The custom format takes the date separator and AM/PM designator from the current
-                // culture.
+                // The invariant culture gives the format's date separator and AM/PM designator, so the
+                // text reads the same on any server.
                 p.Add("@RequestedOn", auditReq.RequestedOn.ToString("MM/dd/yyyy hh:mm:ss.fff tt", CultureInfo.InvariantCulture));
                 p.Add("@ControllerName", auditReq.ControllerName); p.Add("@ActionName", auditReq.ActionName);
                 // Headers and body are stored encrypted with the key "log".
